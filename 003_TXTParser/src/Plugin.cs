@@ -138,7 +138,7 @@ namespace TXTParser
                 // Names are matched to rulebookName without regard to case. A name with no match
                 // maps to 0, and that 0 is filtered out along with DoubleDeath.
                 List<Ability> abilities = toReduce.ConvertAll(x => ScriptableObjectLoader<AbilityInfo>.AllData.Find(x2 => x2.rulebookName.ToLowerInvariant() == x.ToLowerInvariant())?.ability ?? 0).FindAll(x => x != 0 && x != Ability.DoubleDeath);
-                Debug.Log($"CARD INFO FOR {fileName}WITH INPUT STRING \"{text}\":");
+                Debug.Log($"CARD INFO FOR {fileName} WITH INPUT STRING \"{text}\":");
                 Debug.Log($"     Name: {name}");
                 Debug.Log($"     Attack: {attack}");
                 Debug.Log($"     Health: {health}");
@@ -150,7 +150,7 @@ namespace TXTParser
                     .SetDefaultPart1Card()
                     .SetCost(bloodCost, boneCost, energyCost)
                     .AddAbilities(abilities.ToArray())
-                    .AddAppearances(GuidManager.GetEnumValue<CardAppearanceBehaviour.Appearance>("norrivia.inscryption.coloredportraits", "ColoredPortrait"));
+                    .AddAppearances(GuidManager.GetEnumValue<CardAppearanceBehaviour.Appearance>("spapi.inscryption.coloredportraits", "ColoredPortrait"));
                 // This call runs inside the try block, so a failing request is logged and skips
                 // only the portrait. The card itself has already been created above.
                 StandardApiResponse response = api.callStandardApi("text2img", new { text = name });
