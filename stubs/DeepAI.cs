@@ -29,10 +29,11 @@ namespace DeepAI
                     return new StandardApiResponse { output = text + string.Join("\n", lines) };
                 case "text2img":
                     int hash = text.Aggregate(17, (h, c) => h * 31 + c);
+                    Color colour = new Color((hash & 255) / 255f, ((hash >> 8) & 255) / 255f, ((hash >> 16) & 255) / 255f);
                     Texture2D image = new Texture2D(64, 64);
                     for (int i = 0; i < 64 * 64; i++)
                     {
-                        image.SetPixel(i % 64, i / 64, new Color((hash & 255) / 255f, ((hash >> 8) & 255) / 255f, ((hash >> 16) & 255) / 255f));
+                        image.SetPixel(i % 64, i / 64, colour);
                     }
                     string path = Path.Combine(Path.GetTempPath(), "deepai-standin", hash.ToString("x8") + ".png");
                     Directory.CreateDirectory(Path.GetDirectoryName(path));
