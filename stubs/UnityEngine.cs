@@ -28,7 +28,15 @@ namespace UnityEngine
         public WaitUntil(Func<bool> predicate) => condition = predicate;
     }
 
-    public class MonoBehaviour
+    public class Object
+    {
+        // Memory here is the garbage collector's, so there is nothing to free.
+        public static void Destroy(Object obj)
+        {
+        }
+    }
+
+    public class MonoBehaviour : Object
     {
         public void StartCoroutine(IEnumerator routine)
         {
@@ -73,7 +81,7 @@ namespace UnityEngine
         }
     }
 
-    public abstract class Texture
+    public abstract class Texture : Object
     {
         public int width { get; }
         public int height { get; }
@@ -190,6 +198,8 @@ namespace UnityEngine.Networking
 
         public UnityWebRequest(string url) => this.url = url;
 
+        // A test sets this to make every request fail as a lost connection does.
+        public static bool Offline { get; set; }
         public bool isNetworkError { get; private set; }
         // Only file:// urls are read here, and they have no HTTP status.
         public bool isHttpError => false;
@@ -199,7 +209,7 @@ namespace UnityEngine.Networking
         {
             try
             {
-                data = File.ReadAllBytes(new Uri(url).LocalPath);
+                data = Offline ? throw new IOException("Cannot connect to destination host") : File.ReadAllBytes(new Uri(url).LocalPath);
             }
             catch (Exception ex)
             {

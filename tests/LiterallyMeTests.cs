@@ -8,6 +8,7 @@ using DiskCardGame;
 using InscryptionAPI.Card;
 using LiterallyMe;
 using Newtonsoft.Json.Linq;
+using UnityEngine.Networking;
 using Xunit;
 
 public class LiterallyMeTests
@@ -48,6 +49,20 @@ public class LiterallyMeTests
             CardInfo info = CardManager.NewCards.Single(c => c.name == name);
             Assert.Equal((114, 94), (info.portrait.width, info.portrait.height));
         }
+
+        Paths.PluginPath = Directory.CreateTempSubdirectory().FullName;
+        UnityWebRequest.Offline = true;
+        try
+        {
+            new CuckooClock { handPositions = new[] { 2, 5, 1 } }.TrySolvePuzzles();
+        }
+        finally
+        {
+            UnityWebRequest.Offline = false;
+        }
+        string offline = Assert.Single(Directory.GetDirectories(Paths.PluginPath));
+        Assert.True(File.Exists(Path.Combine(offline, "manifest.json")));
+        Assert.False(Directory.Exists(Path.Combine(offline, "Cards")));
     }
 
     [Fact]
@@ -62,6 +77,17 @@ public class LiterallyMeTests
         Assert.Equal(new[] { Ability.Airborne }, teleporting.abilities);
     }
 
+    [Fact]
+    public void ToJLDR2KeepsQuotesAndBackslashesOfTheName()
+    {
+        Plugin.TXTParseInfo card = Plugin.TXTParse("The \"Big\\Small\" Stoat, 1/3", "p", new List<string>(), out _);
+
+        JToken json = JToken.Parse(card.ToJLDR2());
+
+        Assert.Equal("The \"Big\\Small\" Stoat", (string)json["displayedName"]);
+        Assert.Equal(card.description, (string)json["description"]);
+    }
+
     [Theory]
     [InlineData("")]
     [InlineData("A-One-1.0.0")]
@@ -70,8 +96,9 @@ public class LiterallyMeTests
     {
         List<string> list = dependencies.Split(',', System.StringSplitOptions.RemoveEmptyEntries).ToList();
 
-        JToken manifest = JToken.Parse(Encoding.UTF8.GetString(Plugin.GenerateManifest("Mod", "site", "Cool mod.", list)));
+        JToken manifest = JToken.Parse(Encoding.UTF8.GetString(Plugin.GenerateManifest("Mod", "site", "A \"cool\" mod.", list)));
 
         Assert.Equal(list, manifest["dependencies"].Values<string>().Skip(1));
+        Assert.Equal("A \"cool\" mod.", (string)manifest["description"]);
     }
 }

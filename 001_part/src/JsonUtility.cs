@@ -22,9 +22,9 @@ static class JsonUtility
         {
             List<JProperty> properties = new List<JProperty>(objToken.Properties());
             
-            // string.CompareTo is culture-sensitive, so key order can differ between machines with
-            // different current cultures; duplicate names cannot occur since JObject rejects them.
-            properties.Sort(delegate (JProperty x, JProperty y) { return x.Name.CompareTo(y.Name); });
+            // Keys are compared ordinally, so the order is the same on every machine; duplicate
+            // names cannot occur since JObject rejects them.
+            properties.Sort(delegate (JProperty x, JProperty y) { return string.CompareOrdinal(x.Name, y.Name); });
 
             JObject normalizedObj = new JObject();
 

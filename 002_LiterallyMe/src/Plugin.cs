@@ -161,7 +161,9 @@ namespace LiterallyMe
 			result.Add("manifest.json", GenerateManifest(name, randomBullshit[UnityEngine.Random.Range(0, randomBullshit.Count)], description, new List<string> { "MADH95Mods-JSONCardLoader-2.1.0", "SpecialAPI-ColoredPortraits-1.0.0" }));
 			foreach (TXTParseInfo parse in txt)
 			{
-				if (parse == null)
+				// A card whose portrait download failed has no texture, and is left out like a card
+				// that failed to parse.
+				if (parse == null || parse.texture == null)
 				{
 					continue;
 				}
@@ -177,7 +179,7 @@ namespace LiterallyMe
 			});
 			// The pack title shows underscores as spaces, while %PREFIX keeps the compact prefix.
 			// The pack art key has to match the "_pack.png" file added in the callback.
-			result.Add(prefix + "_pack.jlpk", Encoding.UTF8.GetBytes((string)JLPKSample.Replace("%NAME", name.value.Replace("_", " ")).Replace("%DESCRIPTION", description).Replace("%PREFIX", prefix)));
+			result.Add(prefix + "_pack.jlpk", Encoding.UTF8.GetBytes((string)JLPKSample.Replace("%NAME", name.value.Replace("_", " ")).Replace("%DESCRIPTION", EscapeJson(description)).Replace("%PREFIX", prefix)));
 			UnityWebRequest www = UnityWebRequestTexture.GetTexture(resp.output_url);
 			bool iscompleted = false;
 			www.SendWebRequest().completed += delegate(AsyncOperation a)
@@ -265,7 +267,7 @@ namespace LiterallyMe
 			{
 				// Each ability is written as a quoted line with a comma after all but the last. An
 				// empty list leaves the brackets empty.
-				return JLDR2Sample.Replace("%PREFIX", prefix).Replace("%INTERNALNAME", internalName).Replace("%ABILITY", ((abilities.Count > 0) ? "\n" : "") + string.Join("\n", abilities.ConvertAll((Ability x) => "\t \t \"" + x.ToString() + "\"" + ((abilities.IndexOf(x) < abilities.Count-1 ) ? "," : ""))) + ((abilities.Count > 0) ? "\n" : "")).Replace("%ATTACK", attack.ToString()).Replace("%HEALTH", health.ToString()).Replace("%BLOOD", bloodCost.ToString()).Replace("%BONES", boneCost.ToString()).Replace("%ENERGY", energyCost.ToString()).Replace("%TEXTURE", prefix + "_" + internalName + ".png").Replace("%NAME", name).Replace("%DESCRIPTION", description);
+				return JLDR2Sample.Replace("%PREFIX", prefix).Replace("%INTERNALNAME", internalName).Replace("%ABILITY", ((abilities.Count > 0) ? "\n" : "") + string.Join(",\n", abilities.ConvertAll((Ability x) => "\t \t \"" + x.ToString() + "\"")) + ((abilities.Count > 0) ? "\n" : "")).Replace("%ATTACK", attack.ToString()).Replace("%HEALTH", health.ToString()).Replace("%BLOOD", bloodCost.ToString()).Replace("%BONES", boneCost.ToString()).Replace("%ENERGY", energyCost.ToString()).Replace("%TEXTURE", prefix + "_" + internalName + ".png").Replace("%NAME", EscapeJson(name)).Replace("%DESCRIPTION", EscapeJson(description));
 			}
 
 			public CardInfo ToCard()
@@ -410,8 +412,10 @@ namespace LiterallyMe
 					}
 					else
 					{
-						// The download is scaled to 114x94 before it is stored.
-						Texture2D texture = Resize(DownloadHandlerTexture.GetContent(www), 114, 94);
+						// The download is scaled to 114x94 before it is stored, and then destroyed.
+						Texture2D downloaded = DownloadHandlerTexture.GetContent(www);
+						Texture2D texture = Resize(downloaded, 114, 94);
+						Destroy(downloaded);
 						parse.texture = texture;
 					}
 					www.Dispose();
@@ -431,7 +435,7 @@ namespace LiterallyMe
 
 		/// <summary>
 		/// The image is scaled by blitting it into a render texture and reading back the active
-		/// target. RenderTexture.active is left pointing at rt afterwards.
+		/// target. RenderTexture.active is then cleared and rt destroyed.
 		/// </summary>
 		public static Texture2D Resize(Texture2D texture2D,int targetX,int targetY)
 		{
@@ -441,6 +445,8 @@ namespace LiterallyMe
 			Texture2D result = new Texture2D(targetX,targetY);
 			result.ReadPixels(new Rect(0,0,targetX,targetY),0,0);
 			result.Apply();
+			RenderTexture.active = null;
+			Destroy(rt);
 			return result;
 		}
 
@@ -510,9 +516,17 @@ namespace LiterallyMe
 		/// </summary>
 		public static byte[] GenerateManifest(string name, string website, string description, List<string> dependencies)
 		{
-			return Encoding.UTF8.GetBytes(ManifestSample.Replace("%NAME", name).Replace("%WEBSITE", website).Replace("%DESCRIPTION", description).Replace("%DEPENDENCIES",
+			return Encoding.UTF8.GetBytes(ManifestSample.Replace("%NAME", name).Replace("%WEBSITE", website).Replace("%DESCRIPTION", EscapeJson(description)).Replace("%DEPENDENCIES",
 				((dependencies.Count > 0) ? ",\n" : "") + string.Join("\n", dependencies.ConvertAll((string x) => ("        \"" + x + "\"" + ((dependencies.IndexOf(x) < dependencies.Count - 1) ? "," : ""))))
 				));
+		}
+
+		/// <summary>
+		/// Generated text goes into JSON strings, so its backslashes and double quotes are escaped.
+		/// </summary>
+		public static string EscapeJson(string text)
+		{
+			return text.Replace("\\", "\\\\").Replace("\"", "\\\"");
 		}
 
 		/// <summary>

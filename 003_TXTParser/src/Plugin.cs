@@ -166,8 +166,10 @@ namespace TXTParser
                     else
                     {
                         // The downloaded image is scaled to 114x94 before it is set as the card's
-                        // portrait.
-                        Texture2D tex = Resize(DownloadHandlerTexture.GetContent(www), 114, 94);
+                        // portrait, and then destroyed.
+                        Texture2D downloaded = DownloadHandlerTexture.GetContent(www);
+                        Texture2D tex = Resize(downloaded, 114, 94);
+                        Destroy(downloaded);
                         card?.SetPortrait(tex);
                     }
                     www.Dispose();
@@ -191,6 +193,8 @@ namespace TXTParser
             var result = new Texture2D(targetX, targetY);
             result.ReadPixels(new Rect(0, 0, targetX, targetY), 0, 0);
             result.Apply();
+            RenderTexture.active = null;
+            Destroy(rt);
             return result;
         }
     }
