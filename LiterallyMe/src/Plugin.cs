@@ -138,7 +138,7 @@ namespace LiterallyMe
 			int cardcount = 5;
 			List<WaitUntil> waiting = new List<WaitUntil>();
 			List<string> occupiedInternalNames = new List<string>();
-			List<TXTParseInfo> txt = (api.callStandardApi("text-generator", new
+			List<TXTParseInfo> parses = (api.callStandardApi("text-generator", new
 			{
 				text = "Addder, 2 blood, 1/1, Touch of Death\nOpossum, 2 bones, 1/1\nStoat, 1 blood, 1/3\nElk, 2 blood, 2/4, Sprinter\nTurkey Vulture, 8 bones, 3/3, Airborne\n"
 			}).output).ToString().Split('\n').Skip(cardcount).ToList().ConvertAll(delegate(string x)
@@ -159,7 +159,7 @@ namespace LiterallyMe
 			string description = GenerateDescription(exampledescriptions_cardmod, name);
 			// The website field is filled with a random entry from randomBullshit.
 			result.Add("manifest.json", GenerateManifest(name, randomBullshit[UnityEngine.Random.Range(0, randomBullshit.Count)], description, new List<string> { "MADH95Mods-JSONCardLoader-2.1.0", "SpecialAPI-ColoredPortraits-1.0.0" }));
-			foreach (TXTParseInfo parse in txt)
+			foreach (TXTParseInfo parse in parses)
 			{
 				// A card whose portrait download failed has no texture, and is left out like a card
 				// that failed to parse.
@@ -192,24 +192,24 @@ namespace LiterallyMe
 				{
 					Texture2D texture = DownloadHandlerTexture.GetContent(www);
 					//note that there is no code here to ensure that the image is between 250x250 and 2000x2000 or something like that. just hope that the idiot image server doesn't give an inappropriately sized image
-					Texture2D gamer256 = Resize(texture, 256, 256);
-					result.Add("icon.png", gamer256.EncodeToPNG());
+					Texture2D icon = Resize(texture, 256, 256);
+					result.Add("icon.png", icon.EncodeToPNG());
 					// The 43x58 image is pasted over the bundled default.png to form the pack art.
-					Texture2D bigtexture = Resize(texture, 43, 58);
-					Texture2D finalptihcon = TextureHelper.GetImageAsTexture("default.png", System.Reflection.Assembly.GetExecutingAssembly());
+					Texture2D packimage = Resize(texture, 43, 58);
+					Texture2D packart = TextureHelper.GetImageAsTexture("default.png", System.Reflection.Assembly.GetExecutingAssembly());
 					// With x=2 and y=10, the destination starts at pixel (1,9), and source pixel
 					// (0,0) lands there.
 					int x = 2;
 					int y = 10;
-					for (int ox = x-1; ox < x-1 + bigtexture.width; ox++)
+					for (int ox = x-1; ox < x-1 + packimage.width; ox++)
 					{
-						for (int oy = y-1; oy < y-1 + bigtexture.height; oy++)
+						for (int oy = y-1; oy < y-1 + packimage.height; oy++)
 						{
-							finalptihcon.SetPixel(ox, oy, bigtexture.GetPixel(ox-x+1, oy-y+1));
+							packart.SetPixel(ox, oy, packimage.GetPixel(ox-x+1, oy-y+1));
 						}
 					}
-					finalptihcon.Apply();
-					result.Add(prefix + "_pack.png", finalptihcon.EncodeToPNG());
+					packart.Apply();
+					result.Add(prefix + "_pack.png", packart.EncodeToPNG());
 				}
 				www.Dispose();
 				iscompleted = true;
@@ -295,29 +295,29 @@ namespace LiterallyMe
 				{
 					return null;
 				}
-				IEnumerable<string> obj = from x in text.Split(',')
+				IEnumerable<string> fields = from x in text.Split(',')
 				select x.Trim();
-				string name = obj.FirstOrDefault<string>() ?? "!INVALID";
+				string name = fields.FirstOrDefault<string>() ?? "!INVALID";
 				int bloodCost = 0;
 				int boneCost = 0;
 				int energyCost = 0;
-				string replacefordefaultinternal = name.Replace(" ", "").Replace("*", "").Replace("-", "").Replace(":", "").Replace("?", "").Replace("/", "").Replace("\\", "").Replace("\"", "").Replace("<", "").Replace("|", "");
-				string internalName = replacefordefaultinternal;
+				string internalName = name.Replace(" ", "").Replace("*", "").Replace("-", "").Replace(":", "").Replace("?", "").Replace("/", "").Replace("\\", "").Replace("\"", "").Replace("<", "").Replace("|", "");
+				string defaultInternalName = internalName;
 				// Duplicate internal names get a counter added: "Stoat", then "Stoat1", then
 				// "Stoat2".
-				if (occupiedInternalNames.Contains(replacefordefaultinternal))
+				if (occupiedInternalNames.Contains(internalName))
 				{
 					int counter = 0;
-					while (occupiedInternalNames.Contains(replacefordefaultinternal))
+					while (occupiedInternalNames.Contains(internalName))
 					{
 						counter++;
-						replacefordefaultinternal = internalName + counter.ToString();
+						internalName = defaultInternalName + counter.ToString();
 					}
 				}
 				// The name is reserved as soon as this point is reached, even if the card fails
 				// later.
-				occupiedInternalNames.Add(replacefordefaultinternal);
-				string baseUnparsed = obj.ToList().Find(delegate(string x)
+				occupiedInternalNames.Add(internalName);
+				string baseUnparsed = fields.ToList().Find(delegate(string x)
 				{
 					if (string.IsNullOrEmpty(x)) return false;
 					string[] base_split = x.Split('/');
@@ -338,15 +338,15 @@ namespace LiterallyMe
 					}
 					return true;
 				});
-				string[] base_split_HERE = (baseUnparsed != null) ? baseUnparsed.Split('/') : new string[] { "0", "0" };
-				int attack = int.Parse(base_split_HERE[0]);
-				int health = int.Parse(base_split_HERE[1]);
+				string[] baseSplit = (baseUnparsed != null) ? baseUnparsed.Split('/') : new string[] { "0", "0" };
+				int attack = int.Parse(baseSplit[0]);
+				int health = int.Parse(baseSplit[1]);
 				// A cost field needs exactly two space-separated words: an integer and a key of
 				// Plugin.costs, case-insensitive. "2 blood" qualifies; "2  blood" does not.
-				IEnumerable<string> costs = from x in obj
+				IEnumerable<string> costs = from x in fields
 				where !string.IsNullOrEmpty(x) && x.Split(' ') != null && x.Split(' ').Length == 2 && int.TryParse(x.Split(' ')[0], out _) && Plugin.costs.TryGetValue(x.Split(' ')[1].ToLowerInvariant(), out _)
 				select x;
-				List<string> sigils = new List<string>(obj);
+				List<string> sigils = new List<string>(fields);
 				sigils.Remove(name);
 				sigils.Remove(baseUnparsed);
 				foreach (string cost in costs)
@@ -374,7 +374,7 @@ namespace LiterallyMe
 				// Names that do not match are dropped, and so is ability 107.
 				List<Ability> abilities = sigils.ConvertAll((string x) => ScriptableObjectLoader<AbilityInfo>.AllData.Find((AbilityInfo x2) => x2.rulebookName.ToLowerInvariant() == x.ToLowerInvariant())?.ability ?? Ability.None).FindAll((Ability x) => x != Ability.None && x != (Ability)107);
 				//the teleporter is 107 so i just removed it cause i don't know you experience teleporting to anywhere with uky
-				Debug.Log("CARD INFO FOR " + replacefordefaultinternal + " WITH INPUT STRING \"" + text + "\":");
+				Debug.Log("CARD INFO FOR " + internalName + " WITH INPUT STRING \"" + text + "\":");
 				Debug.Log("     Name: " + name);
 				Debug.Log("     Attack: " + attack.ToString());
 				Debug.Log("     Health: " + health.ToString());
@@ -390,7 +390,7 @@ namespace LiterallyMe
 					boneCost = boneCost,
 					energyCost = energyCost,
 					health = health,
-					internalName = replacefordefaultinternal,
+					internalName = internalName,
 					name = name,
 					prefix = prefix,
 					description = GenerateDescription(carddescriptionsexample, name)
@@ -543,11 +543,11 @@ namespace LiterallyMe
 			}).output).ToString().Split('\n').Skip(examplenames_cardmod.Count).FirstOrDefault<string>() ?? "Mod").Replace(" ", "_").Replace("-", "_").Replace("*", "").Replace("-", "").Replace(":", "").Replace("?", "").Replace("/", "").Replace("\\", "").Replace("\"", "").Replace("<", "").Replace("|", "").Replace("'","").Split('_').Take<string>(3));
 		}
 
-		public static string GenerateDescription(List<string> examplenames,string name)
+		public static string GenerateDescription(List<string> exampledescriptions,string name)
 		{
 			// The prompt ends with "\n", so splitting it yields one empty trailing entry. Skipping
 			// Length-1 lines lands on the first line generated after the name.
-			string txt = string.Join("\n", examplenames) + "\n\n" + name + "\n";
+			string txt = string.Join("\n", exampledescriptions) + "\n\n" + name + "\n";
 			return (api.callStandardApi("text-generator", new
 			{
 				text = txt
