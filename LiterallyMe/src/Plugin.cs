@@ -128,11 +128,10 @@ namespace LiterallyMe
 				}
 			}
 			name.value = newname.Replace("__", "_");
-			string dummyname = name.value;
 			// The prefix is the lowercase name with separators removed. For example,
 			// "Cool_NewCards" gives "coolnewcards". The prefix is used in every card and file
 			// name.
-			string prefix = dummyname.ToLowerInvariant().Replace("_", "").Replace(" ", "").Replace("-", "");
+			string prefix = name.value.ToLowerInvariant().Replace("_", "").Replace(" ", "").Replace("-", "");
 			// The prompt holds five example lines and the generator echoes them back. Skipping
 			// this many output lines leaves only the newly generated cards.
 			int cardcount = 5;
@@ -179,7 +178,7 @@ namespace LiterallyMe
 			});
 			// The pack title shows underscores as spaces, while %PREFIX keeps the compact prefix.
 			// The pack art key has to match the "_pack.png" file added in the callback.
-			result.Add(prefix + "_pack.jlpk", Encoding.UTF8.GetBytes((string)JLPKSample.Replace("%NAME", name.value.Replace("_", " ")).Replace("%DESCRIPTION", EscapeJson(description)).Replace("%PREFIX", prefix)));
+			result.Add(prefix + "_pack.jlpk", Encoding.UTF8.GetBytes(JLPKSample.Replace("%NAME", name.value.Replace("_", " ")).Replace("%DESCRIPTION", EscapeJson(description)).Replace("%PREFIX", prefix)));
 			UnityWebRequest www = UnityWebRequestTexture.GetTexture(resp.output_url);
 			bool iscompleted = false;
 			www.SendWebRequest().completed += delegate(AsyncOperation a)
@@ -272,7 +271,7 @@ namespace LiterallyMe
 
 			public CardInfo ToCard()
 			{
-				return CardManager.New(prefix, internalName, name, attack, health, description).SetDefaultPart1Card().SetCost(new int?(bloodCost), new int?(boneCost), new int?(energyCost), null).AddAbilities(this.abilities.ToArray()).AddAppearances(new CardAppearanceBehaviour.Appearance[]
+				return CardManager.New(prefix, internalName, name, attack, health, description).SetDefaultPart1Card().SetCost(bloodCost, boneCost, energyCost, null).AddAbilities(this.abilities.ToArray()).AddAppearances(new CardAppearanceBehaviour.Appearance[]
 				{
 					GuidManager.GetEnumValue<CardAppearanceBehaviour.Appearance>("spapi.inscryption.coloredportraits", "ColoredPortrait")
 				}).SetPortrait(texture, null);
@@ -353,10 +352,9 @@ namespace LiterallyMe
 				{
 					string[] costsplit = ((cost != null) ? cost.Split(' ') : null) ?? new string[] { "0", "bone" };
 					int costInt = int.Parse(costsplit[0]);
-					Cost cost_enum = Plugin.costs[costsplit[1].ToLowerInvariant()];
 					// If a line repeats a cost type, the last one wins. For example, "1 blood, 3
 					// blood" gives 3.
-					switch (cost_enum)
+					switch (Plugin.costs[costsplit[1].ToLowerInvariant()])
 					{
 						case Cost.Blood:
 							bloodCost = costInt;
