@@ -74,7 +74,7 @@ namespace TXTParser
                 int energyCost = 0;
                 // Spaces are stripped only to build the card's internal name. The display name
                 // keeps them.
-                string fileName = name.Replace(" ", "");
+                string internalName = name.Replace(" ", "");
                 // The first field of the form "int/int" holds the stats. If none matches, stats is
                 // null and attack and health both become 0.
                 string stats = commaSeparated.ToList().Find(x =>
@@ -136,9 +136,9 @@ namespace TXTParser
                     toReduce.Remove(costItem);
                 }
                 // Names are matched to rulebookName without regard to case. A name with no match
-                // maps to 0, and that 0 is filtered out along with DoubleDeath.
-                List<Ability> abilities = toReduce.ConvertAll(x => ScriptableObjectLoader<AbilityInfo>.AllData.Find(x2 => x2.rulebookName.ToLowerInvariant() == x.ToLowerInvariant())?.ability ?? 0).FindAll(x => x != 0 && x != Ability.DoubleDeath);
-                Debug.Log($"CARD INFO FOR {fileName} WITH INPUT STRING \"{text}\":");
+                // maps to None, and None is filtered out along with DoubleDeath.
+                List<Ability> abilities = toReduce.ConvertAll(x => ScriptableObjectLoader<AbilityInfo>.AllData.Find(x2 => x2.rulebookName.ToLowerInvariant() == x.ToLowerInvariant())?.ability ?? Ability.None).FindAll(x => x != Ability.None && x != Ability.DoubleDeath);
+                Debug.Log($"CARD INFO FOR {internalName} WITH INPUT STRING \"{text}\":");
                 Debug.Log($"     Name: {name}");
                 Debug.Log($"     Attack: {attack}");
                 Debug.Log($"     Health: {health}");
@@ -146,7 +146,7 @@ namespace TXTParser
                 Debug.Log($"     Blood Cost: {bloodCost}");
                 Debug.Log($"     Bone Cost: {boneCost}");
                 Debug.Log($"     Sigils: {string.Join(", ", abilities.ConvertAll(x => x.ToString()))}");
-                CardInfo card = CardManager.New(PREFIX, fileName, name, attack, health)
+                CardInfo card = CardManager.New(PREFIX, internalName, name, attack, health)
                     .SetDefaultPart1Card()
                     .SetCost(bloodCost, boneCost, energyCost)
                     .AddAbilities(abilities.ToArray())
